@@ -78,6 +78,7 @@ using System.IO;
                         {
 
                             lblMessage.Text = "Key passed is incorrect or blank";
+                            Session.Remove("UserID");
                             return;
                         }
 
