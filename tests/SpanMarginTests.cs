@@ -66,6 +66,7 @@ public class SpanMarginTests
         Get(Trader1);
         Assert.Equal("A,NSEFO,NSECDS", List("cmbExchange"));
         Assert.Equal("ALL", List("ddlSymbols"));
+        Assert.Equal("ALL", List("ddlExpiryDate"));
         Assert.Contains("name=\"btnSubmit\"", strHtml);
         Assert.Equal(10, Regex.Matches(Rows(), "[^;]+").Count);
     }

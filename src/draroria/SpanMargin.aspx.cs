@@ -366,7 +366,7 @@ using System.IO;
                     ddlExpiryDate.DataBind();
                 }
 
-                if (strSymbol != string.Empty)
+                if (strSymbol != string.Empty || strSegment == "A")
                 {
                     ddlExpiryDate.Items.Add(new ListItem("ALL", "ALL"));
                 }

@@ -54,13 +54,13 @@ namespace FT.TradingBL
 
     public static class Reports
     {
-        public static DataSet GetSpanMargin(string strConString, string strSegmentId, string strInstrumentType, bool blnDetail)
+        public static DataSet GetSpanMargin(string strConString, string strSegmentId, string strInstrumentType, bool blnSummary)
         {
             return DataAccess.GetDataSet(strConString, "SELECT c.Symbol, c.Instrument, c.ExpiryDate, c.StrikePrice, c.OptionType,"
                 + " s.InitialMarginLong AS [Initial Margin Long], s.InitialMarginShort AS [Initial Margin Short],"
                 + " s.TotalMarginLong AS [Total Margin Long], s.TotalMarginShort AS [Total Margin Short],"
                 + " s.FutureValueLong AS [Total Future Value Long], s.FutureValueShort AS [Total Future Value Short]"
-                + " FROM SpanMargins s JOIN Contracts c ON c.Token = s.Token WHERE @p0 = 'A' OR c.SegmentId = @p0", strSegmentId);
+                + " FROM SpanMargins s JOIN Contracts c ON c.Token = s.Token WHERE (@p0 = 'A' OR c.SegmentId = @p0) AND (@p1 = 'A' OR c.Instrument = @p1)", strSegmentId, strInstrumentType);
         }
     }
 }
