@@ -280,8 +280,8 @@ using System.IO;
                 ftrSpMar.ExcelClick = true;
                 ftrSpMar.BorderWidth = 1;
 
-                DataTable dtCpWise = BindDataGrid();
-                ftrSpMar.BindReportGrid(dtCpWise);
+                DataTable dtSpMar = BindDataGrid();
+                ftrSpMar.BindReportGrid(dtSpMar);
 
 
                 StringWriter strWriter = new StringWriter();
@@ -289,7 +289,7 @@ using System.IO;
                 ftrSpMar.ReportGrid.RenderControl(htmlWriter);
                 ftrSpMar.GridPaging = true;
 
-                ftrSpMar.ExportReportGrid(strWriter, dtCpWise, "SpanMargin");
+                ftrSpMar.ExportReportGrid(strWriter, dtSpMar, "SpanMargin");
             }
             catch (Exception ex)
             {
