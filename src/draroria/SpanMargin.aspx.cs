@@ -103,10 +103,7 @@ using System.IO;
 
                     BindSymbols();
 
-                    DataTable dtSpMar = null;
-                    dtSpMar = BindDataGrid();
-
-                    ftrSpMar.BindReportGrid(dtSpMar);
+                    ftrSpMar.BindReportGrid(BindDataGrid());
                 }
             }
             catch (Exception ex)
